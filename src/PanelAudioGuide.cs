@@ -111,6 +111,7 @@ public class PanelAudioGuide : BaseUI
         };
 
         webView.SetToolbarDoneButtonText("关闭");
+        webView.Load(loadUrl);
     }
 
     #region 按钮点击事件

@@ -59,7 +59,7 @@ public class SceneHome : BaseUI
         {
             case "BtnAudioGuide":
                 // The audio guide needs a connection, so with no network only a notice appears.
-                if (GetDeviceInformation.GetNetWoker() == EnumNetWorkState.NetNodata)
+                if (GetDeviceInformation.GetNetWoker() == EnumNetworkStatus.No)
                 {
                     Singleton<UIManager>.Instance.OpenUIAnew(EnumUIType.Notice001, "当前没有网络，请检测网络是否打开！");
                 }

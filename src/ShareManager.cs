@@ -43,7 +43,7 @@ public class ShareManager : MonoBehaviour
  
     public void ShareImage(string imagePath, PlatformType palPlatformType)
     {
-        if (GetDeviceInformation.GetNetWoker() == EnumNetWorkState.NetNodata)
+        if (GetDeviceInformation.GetNetWoker() == EnumNetworkStatus.No)
         {
             Singleton<UIManager>.Instance.OpenUIAnew(EnumUIType.Notice001, "当前没有网络，请检测网络是否打开！");
         }
@@ -79,7 +79,7 @@ public class ShareManager : MonoBehaviour
     {
         if (!Application.isEditor)
         {
-            if (GetDeviceInformation.GetNetWoker() == EnumNetWorkState.NetNodata)
+            if (GetDeviceInformation.GetNetWoker() == EnumNetworkStatus.No)
             {
                 FenraTo.UI.Singleton<UIManager>.Instance.OpenUIAnew(EnumUIType.Notice001, "当前没有网络，请检测网络是否打开！");
             }

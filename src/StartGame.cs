@@ -20,7 +20,7 @@ public class StartGame : MonoBehaviour
         // but "Main" loads either way.
         if (callName.Equals(transform.name))
         {
-            if (res == EnumVersionCheckingRes.Approved)
+            if (res == EnumVersionCheckingRes.Audit)
             {
                 mUserModel.IsAudit=true;
             }

@@ -1,0 +1,11 @@
+namespace FenraTo.Audio
+{
+    /// <summary>
+    /// 音频类型
+    /// </summary>
+    public enum AudioType
+    {
+        Background,
+        Effect,
+    }
+}
