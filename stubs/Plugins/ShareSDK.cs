@@ -1,5 +1,5 @@
 // Stand-in for ShareSDK (cn.sharesdk.unity3d), the sharing service: a plain stand-in that answers
-// each share on a later frame and never posts anywhere.
+// each share half a second later and never posts anywhere.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,13 +49,13 @@ namespace cn.sharesdk.unity3d
         public delegate void EventHandler(int reqID, ResponseState state, PlatformType type, Hashtable data);
 
         public EventHandler shareHandler;
-        [NonSerialized] private readonly List<Tuple<int, int, PlatformType, ShareContent>> pending = new List<Tuple<int, int, PlatformType, ShareContent>>();
+        [NonSerialized] private readonly List<Tuple<int, float, PlatformType, ShareContent>> pending = new List<Tuple<int, float, PlatformType, ShareContent>>();
         [NonSerialized] private int reqID;
 
         public int ShareContent(PlatformType platform, ShareContent content)
         {
             reqID++;
-            pending.Add(Tuple.Create(reqID, Time.frameCount, platform, content));
+            pending.Add(Tuple.Create(reqID, Time.time + 0.5f, platform, content));
             return reqID;
         }
 
@@ -65,7 +65,7 @@ namespace cn.sharesdk.unity3d
         /// </summary>
         private void Update()
         {
-            foreach (Tuple<int, int, PlatformType, ShareContent> share in pending.FindAll(p => p.Item2 < Time.frameCount))
+            foreach (Tuple<int, float, PlatformType, ShareContent> share in pending.FindAll(p => p.Item2 <= Time.time))
             {
                 pending.Remove(share);
                 Hashtable fields = share.Item4.fields;
