@@ -60,6 +60,8 @@ public class ContentJobsTests : AppTest
     {
         See("3_pictures");
         Assert.Equal(720, PositionOf("Pages/Page2").x);
+        Run("drag 400 1000 600 1000", "wait 0.5");
+        Assert.Equal(0, PositionOf("Pages/Page1").x);
         Run("drag 600 1000 400 1000", "wait 0.5");
         Assert.Equal(0, PositionOf("Pages/Page2").x);
         Assert.Equal(Color.red, Get<Image>("Numbers/2").color);
@@ -79,8 +81,8 @@ public class ContentJobsTests : AppTest
     public void TweensRunAsTheirPlayStyleSays()
     {
         See("3_pictures");
-        Run("wait 1.2");
-        Assert.InRange(Get<Text>("Panel/Hint").color.a, 0.2f, 0.9f);
+        Run("wait 1.5");
+        Assert.InRange(Get<Text>("Panel/Hint").color.a, 0.8f, 0.95f);
         Run("click 3(Clone)/PanelMain/Panel/CloseButton/BtnClose", "wait 0.3", "see 4_fish", "wait 2.7");
         Assert.InRange(PositionOf("Panel/Bubble").y, 30, 40);
         Run("click PanelModelUI(Clone)/Panel/ButtonClose/BtnClose", "wait 0.3", "see 5_wheel", "wait 2.7");

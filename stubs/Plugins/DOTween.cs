@@ -73,23 +73,7 @@ namespace DG.Tweening
     {
         Unset,
         Linear,
-        InSine,
-        OutSine,
-        InOutSine,
-        InQuad,
-        OutQuad,
-        InOutQuad,
-        InCubic,
-        OutCubic,
-        InOutCubic
-    }
-
-    public enum RotateMode
-    {
-        Fast,
-        FastBeyond360,
-        WorldAxisAdd,
-        LocalAxisAdd
+        OutQuad
     }
 
     public abstract class Tween
@@ -147,21 +131,12 @@ namespace DG.Tweening
             Apply(loopType == LoopType.Incremental ? loop + e : e);
         }
 
+        /// <summary>
+        /// Linear, or OutQuad, the default.
+        /// </summary>
         private float Evaluate(float t)
         {
-            switch (ease)
-            {
-                case Ease.Linear: return t;
-                case Ease.InSine: return 1 - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1) / 2;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1 - (1 - t) * (1 - t) * (1 - t);
-                case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - 4 * (1 - t) * (1 - t) * (1 - t);
-                default: return 1 - (1 - t) * (1 - t);
-            }
+            return ease == Ease.Linear ? t : 1 - (1 - t) * (1 - t);
         }
 
         /// <summary>
@@ -308,7 +283,7 @@ namespace DG.Tweening
             return DOTween.To<Vector3, VectorOptions>(target, () => target.position, v => target.position = v, endValue, duration, Lerp);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DORotate(this Transform target, Vector3 endValue, float duration)
         {
             return DOTween.To<Vector3, VectorOptions>(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration, Lerp);
         }

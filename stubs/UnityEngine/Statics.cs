@@ -24,11 +24,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None,
-        Escape,
-        Return,
-        Space,
-        Backspace,
-        Menu
+        Escape
     }
 
     public enum TouchPhase
@@ -102,12 +98,9 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor,
-        OSXPlayer,
-        WindowsPlayer,
         WindowsEditor,
         IPhonePlayer,
-        Android,
-        LinuxPlayer
+        Android
     }
 
     public enum NetworkReachability
@@ -119,8 +112,7 @@ namespace UnityEngine
 
     public enum UserAuthorization
     {
-        WebCam = 1,
-        Microphone = 2
+        WebCam = 1
     }
 
     public static class Application
