@@ -318,6 +318,18 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// OnDisable, then OnDestroy for a script that had woken.
+        /// </summary>
+        private static void Release(MonoBehaviour mb)
+        {
+            Disable(mb);
+            if (mb.awoken)
+            {
+                Send(mb, "OnDestroy");
+            }
+        }
+
         internal static void DestroyNow(Object o)
         {
             if (o == null)
@@ -327,14 +339,7 @@ namespace UnityEngine
             if (o is GameObject go)
             {
                 List<GameObject> all = Subtree(go).ToList();
-                foreach (MonoBehaviour mb in all.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
-                {
-                    Disable(mb);
-                    if (mb.awoken)
-                    {
-                        Send(mb, "OnDestroy");
-                    }
-                }
+                all.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList().ForEach(Release);
                 if (go.transform.parentField != null)
                 {
                     go.transform.parentField.children.Remove(go.transform);
@@ -350,11 +355,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb)
                 {
-                    Disable(mb);
-                    if (mb.awoken)
-                    {
-                        Send(mb, "OnDestroy");
-                    }
+                    Release(mb);
                 }
                 c.owner.components.Remove(c);
                 c.destroyed = true;
