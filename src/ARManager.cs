@@ -92,12 +92,16 @@ public class ARManager : MonoBehaviour
     {
         // Ignores further recognitions while a model is shown; CloseRes must destroy it first.
         if (model != null) return;
-        UIManager.Instance.CloseUI(EnumUIType.SceneAR);
         DiscernInfo info = DiscernInfosDic.Instance.GetInfoBuyId(resID);
         // The share screenshot name follows the recognised target, so sharing names the current
         // page.
         mUserModel.ShareImagesName = info.Id;
         model = loadRes.Load(info);
+        // An unknown id loads nothing, so the AR scene UI stays open.
+        if (model != null)
+        {
+            UIManager.Instance.CloseUI(EnumUIType.SceneAR);
+        }
         isFocus = false;
     }
 

@@ -41,12 +41,13 @@ public class ImperialEdict : MonoBehaviour {
             // The effect hides over about 0.5s before the mask fades, so the delay lets the
             // ribbons start retracting first.
             mask.DOFade(0f, 0.5f).SetDelay(0.5f).OnComplete(() => {
-                Destroy(mask);
+                Destroy(mask.gameObject);
                 if (imperialEdictEffect != null)
                 {
                     Destroy(imperialEdictEffect.gameObject);
                 }
                 closeEffect.gameObject.SetActive(false);
+                panelEffect.SetActive(true);
             });
         });
         // 保存特效
@@ -77,10 +78,10 @@ public class ImperialEdict : MonoBehaviour {
     /// <param name="_params"></param>
     private void ClickButton(GameObject _listener, object _args, params object[] _params)
     {
-        // Hiding the button panel happens for every click, even ones without a matching effect.
-        panelEffect.SetActive(false);
+        // Only a button named like an effect hides the button panel; CloseEffect shows it again.
         if (effetDic.ContainsKey(_listener.name))
         {
+            panelEffect.SetActive(false);
             mask = Instantiate(maskPrefab, maskPrefab.transform.parent);
             mask.gameObject.SetActive(true);
             mask.DOFade(0.9f, 0.5f).OnComplete(() => {

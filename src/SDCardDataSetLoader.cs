@@ -53,6 +53,9 @@ public class SDCardDataSetLoader : MonoBehaviour
                 m_Dataset = tracker.CreateDataSet();
             }
             Bool_Loaded = m_Dataset.Load(xmlPath, VuforiaUnity.StorageType.STORAGE_ABSOLUTE);
+            // A dataset that failed to load is neither activated nor named; the next frame tries
+            // again.
+            if (!Bool_Loaded) return;
             tracker.ActivateDataSet(m_Dataset);
             int num = ImageTargetCount;
             // Objects still named "New Game Object" are taken as the newly created targets. They

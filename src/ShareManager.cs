@@ -71,7 +71,12 @@ public class ShareManager : MonoBehaviour
             content.SetImagePath(imagePath);
             content.SetText("melvirio欢迎您！");
             content.SetShareType(ContentType.Image);
-            ssdk.ShareContent(palPlatformType, content);
+            // ssdk is set only outside the editor, so the editor shares nothing, as in
+            // ShareImageUrl.
+            if (!Application.isEditor)
+            {
+                ssdk.ShareContent(palPlatformType, content);
+            }
         }
     }
 

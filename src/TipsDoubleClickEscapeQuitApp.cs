@@ -35,9 +35,10 @@ public class TipsDoubleClickEscapeQuitApp : BaseUI
     {
         base.OnUpdate(deltaTime);
 
-        // The countdown uses the deltaTime passed into OnUpdate.
+        // The countdown uses the deltaTime passed into OnUpdate; the close starts once, in the frame
+        // it reaches zero.
         closeTime -= deltaTime;
-        if (closeTime <= 0)
+        if (closeTime <= 0 && closeTime + deltaTime > 0)
         {
             ClosePanelAnimation();
         }

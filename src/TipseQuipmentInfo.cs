@@ -127,8 +127,11 @@ public class TipseQuipmentInfo : BaseUI
     /// </summary>
     private void GetNetWoker()
     {
-        // Signal bars are hidden only when there is no connection; the other branches leave them
-        // as they were.
+        // Signal bars show while connected and are hidden when there is no connection.
+        for (int i = 0; i < signalImages.Length; i++)
+        {
+            signalImages[i].gameObject.SetActive(true);
+        }
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             WifImage.gameObject.SetActive(false);
@@ -139,11 +142,11 @@ public class TipseQuipmentInfo : BaseUI
         }
         else if (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork)
         {
-            WifImage.gameObject.SetActive(true);
+            WifImage.gameObject.SetActive(false);
         }
         else if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)
         {
-            WifImage.gameObject.SetActive(false);
+            WifImage.gameObject.SetActive(true);
 
         }
     }

@@ -74,6 +74,7 @@ public class ARJobsTests : AppTest
         Assert.True(Logged("Dictionary is not key  key: video"));
         Assert.True(Logged("加载模型资源失败！ ID为空"));
         Assert.False(Open("video(Clone)"));
+        Assert.True(Open("SceneAR(Clone)"));
         Run("see 4_fish");
         Assert.True(Open("4(Clone)/Model"));
         Assert.Equal(new object[] { "4", "Audion/4" }, Get<PanelModelUI>("PanelModelUI(Clone)").SceneArgs);

@@ -21,7 +21,9 @@ public abstract class AppTest : IDisposable
 
     static AppTest()
     {
-        // The web view's fetches go to a page server on this machine.
+        // The web view's fetches go to a page server on this machine; the frame loop blocks a
+        // pool thread, so the pool starts with room for the fetch and the server.
+        ThreadPool.SetMinThreads(8, 8);
         var server = new TcpListener(IPAddress.Loopback, 0);
         server.Start();
         Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);

@@ -51,8 +51,11 @@ public class ContentJobsTests : AppTest
         Assert.Equal("Translation of the edict", TextOf("Edict1(Clone)/Translate"));
         Run("click CloseEffect", "wait 1.2");
         Assert.False(Open("Effect/Edict1(Clone)"));
-        Assert.Null(Get<Image>("Background/Image(Clone)"));
+        Assert.False(Open("Background/Image(Clone)"));
         Assert.False(Open("CloseEffect"));
+        Assert.True(Open("PanelEffect"));
+        Run("click BtnShare");
+        Assert.True(Open("PanelEffect"));
     }
 
     [Fact]
@@ -87,6 +90,15 @@ public class ContentJobsTests : AppTest
         Assert.InRange(PositionOf("Panel/Bubble").y, 30, 40);
         Run("click PanelModelUI(Clone)/Panel/ButtonClose/BtnClose", "wait 0.3", "see 5_wheel", "wait 2.7");
         Assert.InRange(Find("Model/Gear").transform.eulerAngles.z, 240, 250);
+        GameObject holder = new GameObject("Holder");
+        holder.transform.position = new Vector3(10, 0, 0);
+        DG.Tweening.TweenPosition tween = new GameObject("Moving").AddComponent<DG.Tweening.TweenPosition>();
+        tween.transform.SetParent(holder.transform);
+        tween.To = new Vector3(0, 100, 0);
+        tween.Duration = 1;
+        Run("wait 0.5");
+        Assert.Equal(0, tween.transform.localPosition.x);
+        Assert.InRange(tween.transform.localPosition.y, 40, 60);
     }
 
     [Fact]
@@ -133,6 +145,7 @@ public class ContentJobsTests : AppTest
         play.PlayEffectAudio2D("Audion/4");
         Assert.False(Open("Audio3"));
         Assert.Equal("4", effect.clip.name);
+        Assert.Equal(0, effect.spatialBlend);
         manage.Close(FenraTo.Audio.AudioType.Background);
         Assert.True(background.mute);
         Assert.Equal(1, PlayerPrefs.GetInt("IsOpenBackgroundAudio"));
@@ -152,6 +165,10 @@ public class ContentJobsTests : AppTest
         Assert.False(background.mute);
         Assert.Same(manage.Load("Audion/1"), manage.Load("Audion/1"));
         Assert.Null(manage.Load("Audion/None"));
+        background.Stop();
+        play.PlayEffectAudio2D("Audion/3");
+        Assert.False(background.loop);
+        Assert.Equal(0.3f, background.volume);
     }
 
     [Fact]

@@ -30,6 +30,9 @@ public class HomeJobsTests : AppTest
         Assert.False(Open("Infos/WIF"));
         Assert.False(Open("Signal/0"));
         Run("net mobile", "wait 300");
+        Assert.False(Open("Infos/WIF"));
+        Assert.True(Open("Signal/0"));
+        Run("net wifi", "wait 300");
         Assert.True(Open("Infos/WIF"));
     }
 

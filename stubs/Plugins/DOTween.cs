@@ -278,9 +278,9 @@ namespace DG.Tweening
             return DOTween.To<float, FloatOptions>(target, () => target.localPosition.x, x => target.localPosition = new Vector3(x, target.localPosition.y, target.localPosition.z), endValue, duration, Lerp);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return DOTween.To<Vector3, VectorOptions>(target, () => target.position, v => target.position = v, endValue, duration, Lerp);
+            return DOTween.To<Vector3, VectorOptions>(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, Lerp);
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DORotate(this Transform target, Vector3 endValue, float duration)

@@ -16,8 +16,8 @@ namespace DG.Tweening
             // Equal From and To means the object is left untouched.
             if (From != To)
             {
-                // Snaps to From in local space. The 3D tween, however, moves to To in world space
-                // via DOMove. For UI, To's x and y become the anchored position.
+                // Snaps to From and moves to To in local space; for UI, From's and To's x and y are
+                // the anchored position.
                 transform.localPosition = From;
 
                 Tweener t = null;
@@ -25,11 +25,12 @@ namespace DG.Tweening
                 if (transform.GetComponent<RectTransform>() == null)
                 {
                     //3D
-                    t = transform.DOMove(To, Duration);
+                    t = transform.DOLocalMove(To, Duration);
                 }
                 else
                 {
                     //UI
+                    transform.GetComponent<RectTransform>().anchoredPosition = From;
                     t = transform.GetComponent<RectTransform>().DOAnchorPos(To, Duration);
                 }
 

@@ -74,8 +74,10 @@ namespace FenraTo.Audio
             //释放sound
             for (int i = 0; i < sounds.Count; i++)
             {
-                // This destroys the AudioSource components only. Their GameObjects remain.
-                Destroy(sounds[i]);
+                // The source's object goes with it, and so do its registrations.
+                AudioManage.Instance().Romove(AudioType.Background, sounds[i].name);
+                AudioManage.Instance().Romove(AudioType.Effect, sounds[i].name);
+                Destroy(sounds[i].gameObject);
             }
             sounds.Clear();
         }
@@ -158,23 +160,21 @@ namespace FenraTo.Audio
             {
                 for (int i = 0; i < sounds.Count; i++)
                 {
-                    // The first stopped source in the list is reused. Its registration in
-                    // AudioManage is left as it was.
+                    // The first stopped source in the list is reused and registered again under
+                    // the new type, so that type's mute and volume apply.
                     if (!sounds[i].isPlaying)
                     {
-                        if (is3D)
-                        {
-                            // A spatialBlend of 1 makes the source fully 3D, so its position
-                            // affects how it sounds.
-                            sounds[i].spatialBlend = 1;
-                        }
+                        AudioManage.Instance().Romove(AudioType.Background, sounds[i].name);
+                        AudioManage.Instance().Romove(AudioType.Effect, sounds[i].name);
+                        sounds[i].mute = false;
+                        AudioManage.Instance().Add(type, sounds[i].name, sounds[i]);
+                        // A spatialBlend of 1 makes the source fully 3D, so its position
+                        // affects how it sounds; 0 makes it 2D again.
+                        sounds[i].spatialBlend = is3D ? 1 : 0;
                         sounds[i].transform.position = position;
                         sounds[i].clip = ac;
 
-                        if (isLoop)
-                        {
-                            sounds[i].loop = isLoop;
-                        }
+                        sounds[i].loop = isLoop;
                         sounds[i].Play();
 
                         return;
