@@ -129,10 +129,10 @@ public class ARManager : MonoBehaviour
     {
         switch (value.key)
         {
-            case "CloseImagesDiscernTarget"://关闭目标
+            case Names.CloseImagesDiscernTarget://关闭目标
                 CloseRes();
                 break;
-            case "ResetTargetModel"://重置目标
+            case Names.ResetTargetModel://重置目标
                 if (model != null)
                 {
                     // Expects the loaded prefab to have a child named "Model"; Find returns null
@@ -146,7 +146,7 @@ public class ARManager : MonoBehaviour
                     }
                 }
                 break;
-            case "FoundID"://识别成功
+            case Names.FoundID://识别成功
                 string targetName = value.newValue.ToString();
                 // Target names may carry a suffix after '_'; only the part before it is the
                 // resource ID, e.g. "12_a" gives "12".
@@ -155,10 +155,10 @@ public class ARManager : MonoBehaviour
                 print("识别成功！" + id);
                 LoadRes(id);
                 break;
-            case "OpenARDiscern":
+            case Names.OpenARDiscern:
                 OpenARDiscern();
                 break;
-            case "CloseARDiscern":
+            case Names.CloseARDiscern:
                 CloseARDiscern();
                 break;
             default:

@@ -181,11 +181,11 @@ public class PanelAboutUs : BaseUI
     {
         // "DoubleClick" scrolls to the top. "DragClosePanelName" closes only the panel whose
         // object name matches the value, so other panels ignore it.
-        if (value.key == "DoubleClick")
+        if (value.key == Names.DoubleClick)
         {
             ResetScrollRect();
         }
-        else if (value.key == "DragClosePanelName")
+        else if (value.key == Names.DragClosePanelName)
         {
             string close = value.newValue.ToString();
             if (close.Equals(transform.name))

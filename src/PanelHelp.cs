@@ -120,7 +120,7 @@ public class PanelHelp : BaseUI
                         // "OpenARDiscern" which panel launched it.
                         Singleton<UIManager>.Instance.CloseUIAll();
                         Singleton<UIManager>.Instance.OpenUI(EnumUIType.SceneAR);
-                        mUserModel.UpdateValue("OpenARDiscern", transform.name);
+                        mUserModel.UpdateValue(Names.OpenARDiscern, transform.name);
                     }
                     else
                     {
@@ -182,7 +182,7 @@ public class PanelHelp : BaseUI
     {
         // Another drag-close component announces a panel name; only a match with this object's
         // name closes it.
-        if (value.key == "DragClosePanelName")
+        if (value.key == Names.DragClosePanelName)
         {
 
             string name = value.newValue.ToString();

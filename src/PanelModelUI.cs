@@ -122,11 +122,11 @@ public class PanelModelUI : BaseUI
             case "BtnDetails":
                 // Details is broadcast through UserModel and handled by this panel's own listener;
                 // narration stops so the details panel's audio doesn't overlap.
-                mUserModel.UpdateValue("ShowImagesDiscernTargetDetails", transform.name);
+                mUserModel.UpdateValue(Names.OpenImagesDiscernTargetDetails, transform.name);
                 Audion(false);
                 break;
             case "BtnReset":
-                mUserModel.UpdateValue("ResetTargetModel", transform.name);
+                mUserModel.UpdateValue(Names.ResetTargetModel, transform.name);
                 break;
             case "BtnAudion":
                 isPlay = !isPlay;
@@ -147,7 +147,7 @@ public class PanelModelUI : BaseUI
     {
         switch (value.key)
         {
-            case "ShowImagesDiscernTargetDetails"://显示模型目标详情
+            case Names.OpenImagesDiscernTargetDetails://显示模型目标详情
                 panel.SetActive(false);
                 // Details prefabs live under ModelParticulars by resource ID; a missing one makes
                 // Instantiate fail.
@@ -167,7 +167,7 @@ public class PanelModelUI : BaseUI
                 // the ones LoadRes creates.
                 particulars.isDestroy = true;
                 break;
-            case "CloseImagesDiscernTargetDetails":
+            case Names.CloseImagesDiscernTargetDetails:
                 // The bar returns when the details panel broadcasts its close.
                 panel.SetActive(true);
                 break;
@@ -241,7 +241,7 @@ public class PanelModelUI : BaseUI
             Close();
             // Tells ARManager to destroy the model and reopen the AR scene UI after this panel
             // closes.
-            mUserModel.UpdateValue("CloseImagesDiscernTarget", transform.name);
+            mUserModel.UpdateValue(Names.CloseImagesDiscernTarget, transform.name);
         });
     }
 }

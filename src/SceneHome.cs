@@ -87,7 +87,7 @@ public class SceneHome : BaseUI
                             Singleton<UIManager>.Instance.CloseUI(EnumUIType.TipseQuipmentInfo);
                             Close();
                             Singleton<UIManager>.Instance.OpenUI(EnumUIType.SceneAR);
-                            mUserModel.UpdateValue("OpenARDiscern", transform.name);
+                            mUserModel.UpdateValue(Names.OpenARDiscern, transform.name);
                         }
                         else
                         {
