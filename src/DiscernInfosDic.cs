@@ -71,9 +71,8 @@ public class DiscernInfosDic : MonoBehaviour
             Debug.LogWarning("Get config 'DiscernInfos' failed! Dictionary is not key  key: " + id);
         }
 
-        // TryGetValue resets the out value to the type's default for a missing id, so this new
-        // instance is never the one returned.
-        DiscernInfo value = new DiscernInfo();
+        // A missing id gives the type's default value.
+        DiscernInfo value;
         infoDic.TryGetValue(id, out value);
         return value;
     }
@@ -160,7 +159,7 @@ public class DiscernInfosDic : MonoBehaviour
             info.Id = arrList[0].Trim();
             info.Location = arrList[1].Trim();
 
-            string targetType = (arrList[2] + "").Trim();
+            string targetType = arrList[2].Trim();
             // A non-numeric type throws. Numbers other than 0, 1 or 2 leave TargetType at its
             // default.
             int id = int.Parse(targetType);

@@ -31,14 +31,14 @@ public class Fish : MonoBehaviour
 
         if (ran == 1)
         {
-            GameObject goItem = (GameObject)GameObject.Instantiate(fishPrefab, fishParent);
+            GameObject goItem = GameObject.Instantiate(fishPrefab, fishParent);
             // With the bounds reversed Unity still returns a value between them, so Y lands in
             // -610..-131.
             int Y = Random.Range(-130, -610);
             int X = Random.Range(-320, 320);
             // The template stays inactive under the parent, so each copy must be switched on
             // explicitly.
-            goItem.gameObject.SetActive(true);
+            goItem.SetActive(true);
             goItem.transform.localScale = Vector3.one;
             goItem.transform.localEulerAngles = Vector3.zero;
             goItem.transform.localPosition = new Vector3(X, Y, 0);

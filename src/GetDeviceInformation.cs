@@ -57,8 +57,7 @@ public class GetDeviceInformation : MonoBehaviour
     {
         // batteryLevel runs from 0 to 1, so 0.42 gives 42. Unity reports -1 when the level is
         // unavailable, which gives -100.
-        float dc = float.Parse(SystemInfo.batteryLevel.ToString()) * 100f;
-        return dc;
+        return SystemInfo.batteryLevel * 100f;
     }
 
     /// <summary>

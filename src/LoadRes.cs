@@ -35,7 +35,7 @@ public class LoadRes : MonoBehaviour
                 // AudionPath is appended as-is; a value of "Null" is how PanelModelUI hides its
                 // audio button.
                 string audionPath = "Audion/" + info.AudionPath;
-                Particulars particulars = instanceGameObj.gameObject.AddComponent<Particulars>();
+                Particulars particulars = instanceGameObj.AddComponent<Particulars>();
                 particulars.AudionPath = audionPath;
                 // Detail panels loaded from a target keep isDestroy false; the one opened from
                 // PanelModelUI sets it true.

@@ -47,8 +47,6 @@ public class PageView : MonoBehaviour {
             {
                 designWidth = Mathf.FloorToInt(designHeight * r2);
             }
-            // s1 is computed but never read.
-            float s1 = (float)designWidth / width;
             RectTransform rt = pages[i].transform.GetComponent<RectTransform>();
             if (rt != null)
             {

@@ -192,13 +192,13 @@ public class PanelModelUI : BaseUI
             audioSource.clip = clip;
             audioSource.Play();
             audionStopIcon.SetActive(true);
-            audionIcon.gameObject.SetActive(false);
+            audionIcon.SetActive(false);
         }
         else
         {
             audioSource.Stop();
             audionStopIcon.SetActive(false);
-            audionIcon.gameObject.SetActive(true);
+            audionIcon.SetActive(true);
         }
 
     }

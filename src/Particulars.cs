@@ -124,8 +124,7 @@ public class Particulars : MonoBehaviour
         audioSource.clip = clip;
         audioSource.Play();
         // Shown as mm:ss. For example, a 125.4 s clip shows "02:05".
-        string v = ((int)(clip.length / 60)).ToString("00") + ":" + ((int)(clip.length % 60)).ToString("00");
-        songMaxTime.text = v;
+        songMaxTime.text = ((int)(clip.length / 60)).ToString("00") + ":" + ((int)(clip.length % 60)).ToString("00");
         isPlay = true;
     }
 

@@ -66,7 +66,7 @@ public class SDCardDataSetLoader : MonoBehaviour
             {
                 if (instance.name == "New Game Object")
                 {
-                    instance.name = ModelName[num - 1] + "";
+                    instance.name = ModelName[num - 1];
                     instance.AddComponent<TurnOffBehaviour>();
                     instance.AddComponent<DefaultTrackableEventHandler>();
                     num--;
@@ -85,7 +85,7 @@ public class SDCardDataSetLoader : MonoBehaviour
             if (ModelName[i - 1].Contains("video_"))
             {
                 print("video~~~~~~");
-                GameObject model = Instantiate(VideoManager) as GameObject;
+                GameObject model = Instantiate(VideoManager);
                 model.name = ModelName[i - 1] + "(Clone)";
             }
         }

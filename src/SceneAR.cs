@@ -72,15 +72,15 @@ public class SceneAR : BaseUI
 
     private void ShowTips()
     {
-        tipsGo.gameObject.SetActive(true);
-        titleGo.gameObject.SetActive(false);
+        tipsGo.SetActive(true);
+        titleGo.SetActive(false);
         // Tips stay 10 s, so the title is visible 20 s out of every 30.
         Invoke("HidTips", 10.0f);
     }
 
     private void HidTips()
     {
-        tipsGo.gameObject.SetActive(false);
-        titleGo.gameObject.SetActive(true);
+        tipsGo.SetActive(false);
+        titleGo.SetActive(true);
     }
 }

@@ -36,8 +36,7 @@ public class SceneSetting : BaseUI
 
     private void Init()
     {
-        // Calling .transform on a Transform returns the same object.
-        buttonsTransform = transform.Find("Panel/Buttons").transform;
+        buttonsTransform = transform.Find("Panel/Buttons");
     }
 
     private void ClickButton(GameObject click)

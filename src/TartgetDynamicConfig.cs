@@ -54,7 +54,7 @@ public class TartgetDynamicConfig : MonoBehaviour
     /// <returns></returns>
     public TartgetDynamicInfo GetInfoBuyID(string id)
     {
-        TartgetDynamicInfo value = new TartgetDynamicInfo();
+        TartgetDynamicInfo value;
         if (infoDic == null)
         {
             Debug.LogWarning("Get config failed! Dictionary is null!  Dictionary:" + infoDic);
@@ -64,8 +64,7 @@ public class TartgetDynamicConfig : MonoBehaviour
             Debug.LogWarning("Get config failed! Dictionary is not key!  key:" + id);
         }
 
-        // For a missing id the out value is reset to the type's default, replacing the instance
-        // created above.
+        // A missing id gives the type's default value.
         infoDic.TryGetValue(id, out value);
         return value;
     }

@@ -104,8 +104,7 @@ public class TipseQuipmentInfo : BaseUI
     /// </summary>
     private float GetBatteryLevel()
     {
-        float val = float.Parse(SystemInfo.batteryLevel.ToString()) * 100;
-        return val;
+        return SystemInfo.batteryLevel * 100;
     }
 
 
