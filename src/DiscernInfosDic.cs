@@ -162,8 +162,8 @@ public class DiscernInfosDic : MonoBehaviour
             string targetType = arrList[2].Trim();
             // A non-numeric type throws. Numbers other than 0, 1 or 2 leave TargetType at its
             // default.
-            int id = int.Parse(targetType);
-            switch (id)
+            int type = int.Parse(targetType);
+            switch (type)
             {
                 case 0:
                     info.TargetType = EnumTargetType.Default;

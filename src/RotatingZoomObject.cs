@@ -128,15 +128,15 @@ public class RotatingZoomObject : MonoBehaviour
 
             Vector3 oldLocalScale = transform.localScale;
 
-            Vector3 oldLocalScaleScale = new Vector3(oldLocalScale.x + offset, oldLocalScale.y + offset,
+            Vector3 newLocalScale = new Vector3(oldLocalScale.x + offset, oldLocalScale.y + offset,
                 oldLocalScale.z + offset);
 
             // The new scale is applied only if every axis stays above zoomMini. For example, scale
             // 1.2 with offset -0.3 gives 0.9, which is not above 1, so the scale stays at 1.2.
             // Clamp then only caps the scale at zoomMax.
-            if (oldLocalScaleScale.x > zoomMini && oldLocalScaleScale.y > zoomMini && oldLocalScaleScale.z > zoomMini)
+            if (newLocalScale.x > zoomMini && newLocalScale.y > zoomMini && newLocalScale.z > zoomMini)
             {
-                transform.localScale = new Vector3(Mathf.Clamp(oldLocalScaleScale.x, zoomMini, zoomMax), Mathf.Clamp(oldLocalScaleScale.y, zoomMini, zoomMax), Mathf.Clamp(oldLocalScaleScale.z, zoomMini, zoomMax));
+                transform.localScale = new Vector3(Mathf.Clamp(newLocalScale.x, zoomMini, zoomMax), Mathf.Clamp(newLocalScale.y, zoomMini, zoomMax), Mathf.Clamp(newLocalScale.z, zoomMini, zoomMax));
             }
 
             // The baseline moves every frame, so the next frame measures only new finger movement.

@@ -49,7 +49,7 @@ public class TipseQuipmentInfo : BaseUI
         WifImage = transform.Find("Panel/Infos/WIF").GetComponent<Image>();
 
         //网络信号获取
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < signalImages.Length; i++)
         {
             // Expects children named "0" through "4" under Signal.
             signalImages[i] = transform.Find("Panel/Infos/Signal/" + i).GetComponent<Image>();
@@ -68,17 +68,17 @@ public class TipseQuipmentInfo : BaseUI
     IEnumerator UpdataTime()
     {
         //首先设置一个时间
-        DateTime times1 = DateTime.Now;
+        DateTime now = DateTime.Now;
         // "hh" is the 12-hour clock, so AM/PM is added; 13:05 shows "01:05 PM".
-        times = times1.Hour >= 12 ? times1.ToString("hh:mm") + " PM" : times1.ToString("hh:mm") + " AM";
+        times = now.Hour >= 12 ? now.ToString("hh:mm") + " PM" : now.ToString("hh:mm") + " AM";
         timeText.text = times;
         // Waits until the next whole minute (at 12:30:45 this is 15 s), so later updates fall on
         // minute boundaries.
-        yield return new WaitForSeconds(60 - times1.Second);
+        yield return new WaitForSeconds(60 - now.Second);
         while (true)
         {
-            times1 = DateTime.Now;
-            times = times1.Hour >= 12 ? times1.ToString("hh:mm") + " PM" : times1.ToString("hh:mm") + " AM";
+            now = DateTime.Now;
+            times = now.Hour >= 12 ? now.ToString("hh:mm") + " PM" : now.ToString("hh:mm") + " AM";
             timeText.text = times; 
             yield return new WaitForSeconds(60);
         }

@@ -90,12 +90,12 @@ public class VersionChecking : MonoBehaviour
 
         else
         {
-            var jd_data = LitJson.JsonMapper.ToObject(www.text)["results"];
+            var results = LitJson.JsonMapper.ToObject(www.text)["results"];
             // Only the first entry of the store's results array is read.
-            var json_A = jd_data[0];
+            var result = results[0];
 
             //最新版本号> 当前版本
-            string ver = json_A["version"].ToString();
+            string ver = result["version"].ToString();
             // Dots are dropped and the digits are read as one integer, so "1.2.3" becomes 123 and
             // "1.3.0" becomes 130. Any version with letters makes int.Parse throw a
             // FormatException.
