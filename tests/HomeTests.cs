@@ -5,9 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 12: the home side, from the program's start.
+/// The home side, from the program's start.
 /// </summary>
-public class HomeJobsTests : AppTest
+public class HomeTests : AppTest
 {
     private const string NoNetwork = "当前没有网络，请检测网络是否打开！";
 

@@ -8,9 +8,9 @@ using Vuforia;
 using Xunit;
 
 /// <summary>
-/// Jobs 13 to 20: the AR side, from the program's start.
+/// The AR side, from the program's start.
 /// </summary>
-public class ARJobsTests : AppTest
+public class ARTests : AppTest
 {
     private static string LastCameraCall()
     {

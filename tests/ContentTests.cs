@@ -8,9 +8,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 21 to 27: the content scripts inside the targets, and the library calls.
+/// The content scripts inside the targets, and the library calls.
 /// </summary>
-public class ContentJobsTests : AppTest
+public class ContentTests : AppTest
 {
     private static void See(string target)
     {
